@@ -63,6 +63,15 @@ namespace uView
         /// </summary>
         public bool offline = false;
 
+        /// <summary>
+        /// The bookmark provider is a resource of the books grid in MainWindow.xaml, which gives it
+        /// no field of its own.
+        /// </summary>
+        System.Windows.Data.XmlDataProvider Bookmark
+        {
+            get { return (System.Windows.Data.XmlDataProvider)books.Resources["Bookmark"]; }
+        }
+
         public MainWindow()
         {
             InitializeComponent();
@@ -571,7 +580,7 @@ namespace uView
 
         private void Window_MouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)
         {
-            int visibleItems = this.CmbSelect.Items.Count - 0;
+            int visibleItems = this.CmbSelect.Items.Count - 1;
 
             int currentIndex = this.CmbSelect.SelectedIndex;
 
@@ -1621,15 +1630,9 @@ namespace uView
             // compares the value as a number.
             string path = "//Favorite[Id=" + FavIDTextBox.Text + "]";
 
-            if (xmldata.SelectSingleNode(path) == null)
+            if (xmldata.SelectSingleNode(path) != null)
             {
-                XmlNode BookmarkElement = doc.CreateElement("Favorite");
-
-                XmlNode Name = doc.CreateElement("Name");
-                Name.InnerText = name;
-                BookmarkElement.AppendChild(Name);
-
-                xmldata.AppendChild(BookmarkElement);
+                xmldata.SelectSingleNode(path).SelectSingleNode("Name").InnerText = name;
             }
             Bookmark.Document.Save(XMLfolderData);
         }

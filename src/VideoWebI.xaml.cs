@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using uView.Properties;
-using uView.WPF;
 
 namespace uView
 {
