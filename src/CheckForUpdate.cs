@@ -31,6 +31,9 @@ namespace uView
         {
             StopThread();
             thread = new Thread(Check);
+            // A download blocked in the network can't be aborted until it returns; as a background
+            // thread it still can't keep the process alive.
+            thread.IsBackground = true;
             thread.Start();
         }
 
