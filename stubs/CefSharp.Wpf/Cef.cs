@@ -1,5 +1,5 @@
 // Stand-in for CefSharp, which the package registry here does not serve. It holds only the
-// members that uView calls. A browser renderer is not rebuilt: no page is loaded or drawn.
+// members that the program calls. A browser renderer is not rebuilt: no page is loaded or drawn.
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Gappalytics library, which the package registry here does not serve. It holds
-// only the members that uView calls. An analytics service is not rebuilt: Send sends nothing.
+// only the members that the program calls. An analytics service is not rebuilt: Send sends nothing.
 namespace Gappalytics.Core
 {
     public class AnalyticsSession
