@@ -63,16 +63,19 @@ namespace uView
         }
 
         /// <summary>
-        /// Exact type match: subclasses of VideoWebI or Player are not affected. LockedWin is
-        /// flipped once for each matching window.
+        /// Exact type match: subclasses of VideoWebI or Player are not affected. Every matching
+        /// window follows the state LockedWin had before the click, so they all lock or unlock
+        /// together.
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            bool locked = LockedWin;
+
             foreach (Window window in Application.Current.Windows)
             {
                 if (window.GetType() == typeof(VideoWebI))
                 {
-                    if (LockedWin == false)
+                    if (locked == false)
                     {
                         LockedWin = true;
                         (window as VideoWebI).makeTransparent();
@@ -88,7 +91,7 @@ namespace uView
 
                 else if (window.GetType() == typeof(Player))
                 {
-                    if (LockedWin == false)
+                    if (locked == false)
                     {
                         LockedWin = true;
                         (window as Player).makeTransparent();

@@ -62,11 +62,13 @@ namespace uView
 
                 // Popups raised from this browser are routed back through this same handler.
                 chromiumBrowser.LifeSpanHandler = this;
+                popup.Show();
             });
 
             newBrowser = chromiumBrowser;
 
-            // Returning true cancels CEF's own popup.
+            // Returning true cancels CEF's own popup; the browser made above loads targetUrl in
+            // its place.
             return true;
         }
 

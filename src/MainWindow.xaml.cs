@@ -217,8 +217,10 @@ namespace uView
                     {
                         // OpenFile throws when the file can't be read, which skips playback
                         // through the catch below.
-                        if (dlg.OpenFile() != null)
+                        Stream file = dlg.OpenFile();
+                        if (file != null)
                         {
+                            file.Close();
                             player.mediaElement.Source = new Uri(dlg.FileName);
                             this.Hide();
                         }
@@ -610,6 +612,8 @@ namespace uView
             BtnScrollBoxFade.Stop();
             // Stops the update check thread so it doesn't keep the process alive.
             checkForUpdate.StopThread();
+            // Disposing the tray icon removes it from the notification area at once.
+            ni.Dispose();
         }
 
         private void Window_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
@@ -1127,13 +1131,13 @@ namespace uView
             if (TextBox1.Text == "chrome://enable-gpu")
             {
                 uViewRestart.Visibility = Visibility.Visible;
-                Settings.Default.disablegpu = "1";
+                Settings.Default.disablegpu = "0";
                 Settings.Default.Save();
             }
             else if (TextBox1.Text == "chrome://disable-gpu")
             {
                 uViewRestart.Visibility = Visibility.Visible;
-                Settings.Default.disablegpu = "0";
+                Settings.Default.disablegpu = "1";
                 Settings.Default.Save();
             }
 
@@ -1407,9 +1411,13 @@ namespace uView
                         // Any link found there is reduced and opened before the next line runs.
                         TextBox4.Text = content;
                         // Runs after that nested pass, so TextBox1 already holds the id it
-                        // reduced, if one was found; the bookmark URL is rebuilt as a watch link
-                        // around it.
-                        ReceiveURLtoSave.Text = "https://www.youtube.com/watch?v=" + TextBox1.Text;
+                        // reduced, if one was found. A site found there saved the body as the
+                        // bookmark URL: it is rebuilt as a watch link around the id for YouTube,
+                        // and as the fetched address for any other site.
+                        if (ReceiveURLtoSave.Text == content)
+                        {
+                            ReceiveURLtoSave.Text = CmbSelect.SelectedIndex == 0 ? "https://www.youtube.com/watch?v=" + TextBox1.Text : httpResponse.ResponseUri.AbsoluteUri;
+                        }
                         httpResponse.Close();
                     }
                 }
@@ -1626,9 +1634,10 @@ namespace uView
             var doc = Bookmark.Document;
 
             var xmldata = doc.SelectSingleNode("//Bookmarks");
-            // FavIDTextBox is bound one-way to the Id of the selected bookmark. Favorite[Id=n]
-            // compares the value as a number.
-            string path = "//Favorite[Id=" + FavIDTextBox.Text + "]";
+            // FavIDTextBox is bound one-way to the Id of the selected bookmark. Favorite[Id='n']
+            // compares the text of Id, so the empty box left when nothing is selected matches no
+            // entry.
+            string path = "//Favorite[Id='" + FavIDTextBox.Text + "']";
 
             if (xmldata.SelectSingleNode(path) != null)
             {
@@ -1746,7 +1755,7 @@ namespace uView
 
             var xmldata = doc.SelectSingleNode("//Bookmarks");
             // Same Id lookup as RenameLink. When no entry matches, nothing is removed or saved.
-            string path = "//Favorite[Id=" + FavIDTextBox.Text + "]";
+            string path = "//Favorite[Id='" + FavIDTextBox.Text + "']";
 
             XmlNode node = xmldata.SelectSingleNode(path);
 
@@ -1845,8 +1854,10 @@ namespace uView
             {
                 try
                 {
-                    if (dlg.OpenFile() != null)
+                    Stream file = dlg.OpenFile();
+                    if (file != null)
                     {
+                        file.Close();
                         player.mediaElement.Source = new Uri(dlg.FileName);
                         this.Hide();
                     }

@@ -151,7 +151,7 @@ namespace uView
                     if (Settings.Default.minimized)
                     {
 
-                        WindowState = System.Windows.WindowState.Minimized;
+                        (window as MainWindow).WindowState = System.Windows.WindowState.Minimized;
                         (window as MainWindow).isViewing = true;
                     }
                     else
