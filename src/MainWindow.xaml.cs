@@ -127,7 +127,7 @@ namespace uView
                 //Send a Page View Event
                 session.CreatePageViewRequest("uView/VERSION/", Assembly.GetExecutingAssembly().GetName().Version.ToString()).Send();
             }
-            catch (Exception ex)
+            catch (Exception)
             { }
 
         }
@@ -264,7 +264,7 @@ namespace uView
                 Top = this.Top + 20,
                 Owner = System.Windows.Application.Current.MainWindow,
             };
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
 
         }
 
@@ -276,7 +276,7 @@ namespace uView
                 Owner = System.Windows.Application.Current.MainWindow,
             };
 
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
         #region CheckForUpdate
         /// <summary>
@@ -577,7 +577,7 @@ namespace uView
                 Owner = System.Windows.Application.Current.MainWindow,
             };
 
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
 
         private void Window_MouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)
@@ -635,7 +635,7 @@ namespace uView
             {
                 var dialog = new Help();
 
-                if (dialog.ShowDialog().HasValue) ;
+                dialog.ShowDialog();
             }
         }
 
@@ -1879,7 +1879,7 @@ namespace uView
                 Top = this.Top + 20,
                 Owner = System.Windows.Application.Current.MainWindow,
             };
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
 
         private void MenuBtnDonate_Click(object sender, RoutedEventArgs e)
@@ -1890,7 +1890,7 @@ namespace uView
                 Owner = System.Windows.Application.Current.MainWindow,
             };
 
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
 
         private void MenuBtnFeedback_Click(object sender, RoutedEventArgs e)
@@ -1937,14 +1937,14 @@ namespace uView
                 Owner = System.Windows.Application.Current.MainWindow,
             };
 
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
 
         private void CommandLine_Click(object sender, RoutedEventArgs e)
         {
             var dialog = new CommandLine();
 
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
 
         private void Homepage_Click(object sender, RoutedEventArgs e)
@@ -1962,7 +1962,7 @@ namespace uView
         {
             var dialog = new Help();
 
-            if (dialog.ShowDialog().HasValue) ;
+            dialog.ShowDialog();
         }
 
         private void uViewRestart_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
