@@ -200,20 +200,16 @@ namespace uView {
         private void RdBtn1_Checked(object sender, RoutedEventArgs e) {
             switch (CmbHelp.SelectedIndex) {
                 case 0:
-                    string imguricmu1 = string.Format("pack://application:,,,/images/u1.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmu1));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/u1.png"));
                     break;
                 case 1:
-                    string imguricmt1 = string.Format("pack://application:,,,/images/t1.gif");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmt1));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/t1.gif"));
                     break;
                 case 2:
-                    string imguricmv1 = string.Format("pack://application:,,,/images/v1.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmv1));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/v1.png"));
                     break;
                 case 4:
-                    string imguricmo1 = string.Format("pack://application:,,,/images/oth1.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmo1));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/oth1.png"));
                     break;
             }
         }
@@ -224,16 +220,13 @@ namespace uView {
         private void RdBtn2_Checked(object sender, RoutedEventArgs e) {
             switch (CmbHelp.SelectedIndex) {
                 case 0:
-                    string imguricmu2 = string.Format("pack://application:,,,/images/u2.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmu2));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/u2.png"));
                     break;
                 case 1:
-                    string imguricmt2 = string.Format("pack://application:,,,/images/t2.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmt2));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/t2.png"));
                     break;
                 case 2:
-                    string imguricmv2 = string.Format("pack://application:,,,/images/v2.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricmv2));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/v2.png"));
                     break;
             }
         }
@@ -245,8 +238,7 @@ namespace uView {
         private void RdBtn3_Checked(object sender, RoutedEventArgs e) {
             switch (CmbHelp.SelectedIndex) {
                 case 0:
-                    string imguricm3 = string.Format("pack://application:,,,/images/u3.png");
-                    ImgHelp.Source = new BitmapImage(new Uri(imguricm3));
+                    ImgHelp.Source = new BitmapImage(new Uri("pack://application:,,,/images/u3.png"));
                     break;
             }
         }

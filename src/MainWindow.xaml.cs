@@ -668,13 +668,11 @@ namespace uView
 
         private void BtnMax_Click(object sender, RoutedEventArgs e)
         {
-            bool isMiniW = true;
-
             if (!MiniuView)
             {
                 MiniWindow();
             }
-            else if (MiniuView == isMiniW)
+            else if (MiniuView)
             {
                 NormalWindow();
             }
@@ -703,9 +701,7 @@ namespace uView
 
         private void ImgIco_MouseRightButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            int visiu = CmbSelect.SelectedIndex;
-
-            switch (visiu)
+            switch (CmbSelect.SelectedIndex)
             {
                 case 0:
                     try
@@ -930,8 +926,7 @@ namespace uView
 
         private void NameChannel_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            int visiu = CmbSelect.SelectedIndex;
-            switch (visiu)
+            switch (CmbSelect.SelectedIndex)
             {
                 case 0:
                     try
@@ -1031,9 +1026,7 @@ namespace uView
             }
             else
             {
-                int visiu = CmbSelect.SelectedIndex;
-
-                switch (visiu)
+                switch (CmbSelect.SelectedIndex)
                 {
                     case 0:
                         VideoWebI1.Title = "uView - Youtube";
@@ -1495,9 +1488,8 @@ namespace uView
             this.Opacity = 100;
             if (e.Data.GetDataPresent(DataFormats.StringFormat))
             {
-                string _Text = e.Data.GetData(DataFormats.StringFormat).ToString();
                 // Dropped text goes through the same detection as copied text.
-                TextBox4.Text = _Text;
+                TextBox4.Text = e.Data.GetData(DataFormats.StringFormat).ToString();
             }
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
@@ -1509,7 +1501,7 @@ namespace uView
                 if (dropFile.Length != 0)
                 {
                     // Only the first dropped file is played.
-                    string file = dropFile[0].ToString();
+                    string file = dropFile[0];
                     player.mediaElement.Source = new Uri(file);
 
                     System.Threading.Thread.Sleep(50);
@@ -1566,15 +1558,11 @@ namespace uView
                 );
                cardsElement.Save(FileDataXML);
 
-                string XMLfolderDataEm = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\zensaTra\uView\User Data";
-
-                Bookmark.Source = new Uri(XMLfolderDataEm + @"\favorite.xml");
+                Bookmark.Source = new Uri(FileDataXML);
             }
             else
             {
-                string XMLfolderDataEm = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\zensaTra\uView\User Data";
-
-                Bookmark.Source = new Uri(XMLfolderDataEm + @"\favorite.xml");
+                Bookmark.Source = new Uri(FileDataXML);
             }
         }
 
@@ -1586,10 +1574,8 @@ namespace uView
             XmlNode BookmarkElement = doc.CreateElement("Favorite");
             // Next(1, 10000) returns 1 to 9999. Rename and delete find entries by this Id.
             int random = (new Random()).Next(1, 10000);
-            TextBox txtrand = new TextBox();
-            txtrand.Text = Convert.ToString(random);
             XmlElement ID = doc.CreateElement("Id");
-            ID.InnerText = txtrand.Text;
+            ID.InnerText = Convert.ToString(random);
             BookmarkElement.AppendChild(ID);
 
             XmlElement Icon = doc.CreateElement("Icon");
@@ -1710,7 +1696,7 @@ namespace uView
             {
                 // The name saved is the reduced id in TextBox1; the URL is the full link kept in
                 // ReceiveURLtoSave.
-                AddLink(_ico.Text.ToString(), TextBox1.Text.ToString(), _url.Text.ToString());
+                AddLink(_ico.Text, TextBox1.Text, _url.Text);
             }
         }
 
@@ -1738,7 +1724,7 @@ namespace uView
 
         private void BtnRename_Click(object sender, RoutedEventArgs e)
         {
-            RenameLink(TextRename.Text.ToString());
+            RenameLink(TextRename.Text);
             myPopup.IsOpen = false;
         }
 
