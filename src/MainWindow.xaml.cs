@@ -137,13 +137,13 @@ namespace uView
             // Only respond to right click
             if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
-                var t = (System.Windows.Controls.ContextMenu)FindResource("NotifierContextMenu");
+                var menu = (System.Windows.Controls.ContextMenu)FindResource("NotifierContextMenu");
 
                 // Activating the window first lets the menu close when the user clicks outside it.
                 Activate();
 
                 // Show the menu
-                t.IsOpen = true;
+                menu.IsOpen = true;
             }
         }
 
@@ -582,7 +582,7 @@ namespace uView
 
         private void Window_MouseWheel(object sender, System.Windows.Input.MouseWheelEventArgs e)
         {
-            int visibleItems = this.CmbSelect.Items.Count - 1;
+            int lastIndex = this.CmbSelect.Items.Count - 1;
 
             int currentIndex = this.CmbSelect.SelectedIndex;
 
@@ -592,14 +592,14 @@ namespace uView
 
             currentIndex -= movement;
 
-            if (currentIndex > visibleItems)
+            if (currentIndex > lastIndex)
             {
                 currentIndex = 0;
             }
 
             if (currentIndex < 0)
             {
-                currentIndex = visibleItems;
+                currentIndex = lastIndex;
             }
 
             CmbSelect.SelectedIndex = currentIndex;
@@ -1390,12 +1390,12 @@ namespace uView
             {
                 try
                 {
-                    HttpWebRequest stream = (HttpWebRequest)WebRequest.Create(TextBox4.Text);
-                    stream.AllowAutoRedirect = true;
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(TextBox4.Text);
+                    request.AllowAutoRedirect = true;
                     // A null Proxy sends the request directly instead of through the system proxy.
-                    stream.Proxy = null;
+                    request.Proxy = null;
 
-                    using (HttpWebResponse httpResponse = (HttpWebResponse)stream.GetResponse())
+                    using (HttpWebResponse httpResponse = (HttpWebResponse)request.GetResponse())
                     using (Stream responseStream = httpResponse.GetResponseStream())
                     using (StreamReader reader = new StreamReader(responseStream))
                     {
@@ -1568,7 +1568,7 @@ namespace uView
 
         private void AddLink(string iconame, string name, string url)
         {
-            string XMLfolderData = Bookmark.Source.LocalPath;
+            string FileDataXML = Bookmark.Source.LocalPath;
             var doc = Bookmark.Document;
 
             XmlNode BookmarkElement = doc.CreateElement("Favorite");
@@ -1590,7 +1590,7 @@ namespace uView
             URL.InnerText = url;
             BookmarkElement.AppendChild(URL);
 
-            if (!File.Exists(XMLfolderData))
+            if (!File.Exists(FileDataXML))
             {
                 XmlElement GroupElement = doc.CreateElement("Bookmarks");
                 doc.AppendChild(GroupElement);
@@ -1605,17 +1605,17 @@ namespace uView
             {
                 // Reloads the file before appending, so the new node is added to the list as it is
                 // on disk.
-                doc.Load(XMLfolderData);
+                doc.Load(FileDataXML);
                 doc.DocumentElement.AppendChild(BookmarkElement);
             }
             // Saving the provider's document writes the bookmark list back to the file it was
             // loaded from.
-            Bookmark.Document.Save(XMLfolderData);
+            Bookmark.Document.Save(FileDataXML);
         }
 
         private void RenameLink(string name)
         {
-            string XMLfolderData = Bookmark.Source.LocalPath;
+            string FileDataXML = Bookmark.Source.LocalPath;
 
             var doc = Bookmark.Document;
 
@@ -1629,7 +1629,7 @@ namespace uView
             {
                 xmldata.SelectSingleNode(path).SelectSingleNode("Name").InnerText = name;
             }
-            Bookmark.Document.Save(XMLfolderData);
+            Bookmark.Document.Save(FileDataXML);
         }
 
         private void LinkUrl_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -1735,7 +1735,7 @@ namespace uView
 
         private void MenuItemDelete_Click(object sender, RoutedEventArgs e)
         {
-            string XMLfolderData = Bookmark.Source.LocalPath;
+            string FileDataXML = Bookmark.Source.LocalPath;
 
             var doc = Bookmark.Document;
 
@@ -1748,7 +1748,7 @@ namespace uView
             if (node != null)
             {
                 xmldata.RemoveChild(node);                
-                Bookmark.Document.Save(XMLfolderData);
+                Bookmark.Document.Save(FileDataXML);
             }
         }
 
