@@ -85,7 +85,7 @@ namespace uView
                     {
                         LockedWin = false;
                         (window as VideoWebI).makeNormal();
-                        (window as VideoWebI).Focus();
+                        window.Focus();
                     }
                 }
 
@@ -101,7 +101,7 @@ namespace uView
                     {
                         LockedWin = false;
                         (window as Player).makeNormal();
-                        (window as Player).Focus();
+                        window.Focus();
                     }
                 }
             }
@@ -121,14 +121,14 @@ namespace uView
                 {
                     (window as VideoWebI).makeNormal();
                     (window as VideoWebI).Btnlock.IsEnabled = true;
-                    (window as VideoWebI).Focus();
+                    window.Focus();
                 }
 
                 else if (window.GetType() == typeof(Player))
                 {
                     (window as Player).makeNormal();
                     (window as Player).Btnlock.IsEnabled = true;
-                    (window as Player).Focus();
+                    window.Focus();
                 }
             }
         }
@@ -149,12 +149,12 @@ namespace uView
             {
                 if (window.GetType() == typeof(VideoWebI))
                 {
-                    (window as VideoWebI).Opacity = OpacConfig.Value / 100;
+                    window.Opacity = OpacConfig.Value / 100;
                 }
 
                 else if (window.GetType() == typeof(Player))
                 {
-                    (window as Player).Opacity = OpacConfig.Value / 100;
+                    window.Opacity = OpacConfig.Value / 100;
                 }
             }
         }

@@ -151,12 +151,12 @@ namespace uView
                     if (Settings.Default.minimized)
                     {
 
-                        (window as MainWindow).WindowState = System.Windows.WindowState.Minimized;
+                        window.WindowState = System.Windows.WindowState.Minimized;
                         (window as MainWindow).isViewing = true;
                     }
                     else
                     {
-                        (window as MainWindow).Visibility = this.Visibility;
+                        window.Visibility = this.Visibility;
                         (window as MainWindow).isViewing =true;
                     }
                         
