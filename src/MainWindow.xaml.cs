@@ -588,7 +588,7 @@ namespace uView
 
             // One wheel notch is 120 units of Delta. Scrolling down gives a negative Delta and
             // moves to a later site: Delta -240 moves the index by +2.
-            int movement = e.Delta / 120;
+            int movement = e.Delta / Mouse.MouseWheelDeltaForOneLine;
 
             currentIndex -= movement;
 
